@@ -43,6 +43,7 @@ public class AtolConnectorClient : IAtolConnectorClient
             _authToken = "YOUR_API_KEY";
         }
 
+        _baseUrl = AtolConnectorSettings.BaseUrl ?? _baseUrl;
         _logger = logger;
     }
     
