@@ -34,12 +34,12 @@ public class AtolConnectorClient : IAtolConnectorClient
         // production.
         if (releaseType == "test" || releaseType == "dev")
         {
-            _baseUrl = "http://203.0.113.10:5717";
+            _baseUrl = "https://203.0.113.10:5717";
             _authToken = "YOUR_API_KEY";
         }
         else
         {
-            _baseUrl = "http://203.0.113.20:5717";
+            _baseUrl = "https://203.0.113.20:5717";
             _authToken = "YOUR_API_KEY";
         }
 
