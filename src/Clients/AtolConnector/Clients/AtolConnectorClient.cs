@@ -19,7 +19,7 @@ public interface IAtolConnectorClient
 /// </summary>
 public class AtolConnectorClient : IAtolConnectorClient
 {
-    private const string CreateCodePath = "/api/v1/fiscalization/advance";
+    private const string CreateFiscalizationPath = "/api/v1/fiscalization/advance";
     private readonly string _baseUrl;
     private readonly string _authToken;
     private readonly ILogger _logger;
@@ -55,7 +55,7 @@ public class AtolConnectorClient : IAtolConnectorClient
 
             var request = new RestRequest
                 {
-                    Resource = CreateCodePath,
+                    Resource = CreateFiscalizationPath,
                     Method = Method.Post
                 }
                 .AddJsonBody(fiscalization)
